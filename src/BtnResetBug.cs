@@ -1,0 +1,13 @@
+//将本脚本的功能挂载到指定对象上。
+public class BtnResetBug : BtnCtrlParent
+{
+    public override void OnBtn()
+    {
+        // Bugs goes back to 100 before the images are rechecked for the worn types 1 and 2.
+        GlobalValues.GameValues.PlayerData.Bugs = 100;
+
+        GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.PlayerData.EquipNowList[1], GlobalValues.GameValues.PlayerData.EquipNowList[2]);
+
+
+    }
+}
