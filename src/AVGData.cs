@@ -1,0 +1,7 @@
+/// <summary>
+/// A story scene; its conversation's title ends in its ID.
+/// </summary>
+public class AVGData
+{
+    public int ID { get; set; }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// An outfit the player owns.
+/// </summary>
+public class PlayerHasEquipItemUnit
+{
+    public int ID { get; set; }
+    public GlobalValues.GAME_PARAMETER.EquipmentType_ENUM Type { get; set; }
+    public int LV { get; set; } = 1;
+    public int ModifiedTime { get; set; }
+    public List<int> CustomSkillList { get; set; } = new List<int>();
+}
