@@ -52,7 +52,7 @@ public class BtnDressingUnit : BtnCtrlParent
                 thisBtnIndex = CachedTransform().GetSiblingIndex();
             }
 
-            thiseqID = GlobalValues.GameValues.HasEquipmentWithTypeList[thisEquipmentType][thisBtnIndex];
+            thiseqID = GlobalValues.GameValues.DressingWithTypeList[thisEquipmentType][thisBtnIndex];
             thisEqIndexInData = Array.Find(GlobalValues.GameValues.EquipmentDataArr, x => x.ID == thiseqID);
 
 
@@ -82,7 +82,7 @@ public class BtnDressingUnit : BtnCtrlParent
 
             if (ctrlPanel.is_custom && ctrlPanel.is_page)
             {
-                btnCommonFunc.Toggle(ctrlPanel.custom_create_units, Array.IndexOf(ctrlPanel.custom_create_units, CachedGameObject()), ctrlPanel.GetNowPage(), GlobalValues.GameValues.HasEquipmentWithTypeList[thisEquipmentType].Count);
+                btnCommonFunc.Toggle(ctrlPanel.custom_create_units, Array.IndexOf(ctrlPanel.custom_create_units, CachedGameObject()), ctrlPanel.GetNowPage(), GlobalValues.GameValues.DressingWithTypeList[thisEquipmentType].Count);
             }
             else
             {
