@@ -9,7 +9,10 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    /// <summary>The scene's object by name, or by a path of names such as "SavePanel/BtnNextPage".</summary>
+    /// <summary>
+    /// The scene's object by name, or by a path of names such as "SavePanel/BtnNextPage"; a part
+    /// such as "UnitTemplate[Bugs]" is the object of that name that shows the text Bugs.
+    /// </summary>
     public static GameObject Find(string path)
     {
         string[] parts = path.Split('/');
@@ -17,9 +20,18 @@ public static class Host
         {
             Transform t = go.transform;
             for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
-                if (t == null || t.name != parts[i]) return false;
+                if (t == null || !Fits(t.gameObject, parts[i])) return false;
             return true;
         });
+    }
+
+    static bool Fits(GameObject go, string part)
+    {
+        int open = part.IndexOf('[');
+        if (open < 0) return go.name == part;
+        string text = part.Substring(open + 1).TrimEnd(']');
+        return go.name == part.Substring(0, open) && go.GetComponentsInChildren<MonoBehaviour>(true).Any(c =>
+            (c as TextMeshProUGUI)?.text == text || (c as Text)?.text == text);
     }
 
     /// <summary>What the pointer reaches: active, interactable, under no hidden view or blocking canvas group.</summary>
@@ -59,9 +71,14 @@ public static class Host
         Engine.Frame();
     }
 
+    /// <summary>The object's path; where siblings share its name, the part names the first text it shows too.</summary>
     public static string PathOf(GameObject go)
     {
-        return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+        Transform parent = go.transform.parent;
+        string part = go.name;
+        if (parent != null && parent.Cast<Transform>().Count(t => t.name == go.name) > 1)
+            part += "[" + go.GetComponentsInChildren<MonoBehaviour>(true).Select(c => (c as TextMeshProUGUI)?.text ?? (c as Text)?.text).FirstOrDefault(t => t != null) + "]";
+        return parent == null ? part : PathOf(parent.gameObject) + "/" + part;
     }
 
     /// <summary>One line of what the object shows: active state, text, clickability, sprite, toggle, effect.</summary>
@@ -85,10 +102,12 @@ public static class Host
         return string.Join(", ", parts);
     }
 
+    /// <summary>What each object shows, leaving out what lies under a hidden object.</summary>
     public static Dictionary<string, string> Snapshot()
     {
         var result = new Dictionary<string, string>();
-        foreach (var go in Engine.AllObjects(true)) result[PathOf(go)] = Describe(go);
+        foreach (var go in Engine.AllObjects(true))
+            if (go.transform.parent == null || go.transform.parent.gameObject.activeInHierarchy) result[PathOf(go)] = Describe(go);
         return result;
     }
 }

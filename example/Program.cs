@@ -1,5 +1,6 @@
 // The example host: opens the logo scene, lets the logo start the game, then reads one player
-// action a line from standard input and prints what each action changed.
+// action a line from standard input and prints what each action changed. An argument, if given,
+// is the player's data folder.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -12,6 +13,7 @@ public static class Program
 
     public static void Main(string[] args)
     {
+        if (args.Length > 0) Application.persistentDataPath = args[0];
         Scenes.Register();
         SceneManager.LoadScene("Logo");
         Engine.Frames(30);
@@ -87,7 +89,7 @@ public static class Program
                 Engine.Frames(int.Parse(target));
                 break;
             case "show":
-                Console.WriteLine("  " + target + ": " + Describe(target));
+                Console.WriteLine("  " + Describe(target));
                 break;
             case "quit":
                 Engine.Quit();

@@ -192,12 +192,16 @@ public static class Scenes
             root.transform.Find("MainPanel/BtnSetting").GetComponent<Toggle>().isOn = false;
             setting.SetActive(false);
         });
-        PagedList<SavePanel>("SavePanel", setting, SaveUnitsPerPage, unit => SlotUnit(unit, typeof(BtnSaveUnit)));
+        var save = PagedList<SavePanel>("SavePanel", setting, SaveUnitsPerPage, unit => SlotUnit(unit, typeof(BtnSaveUnit))).gameObject;
         Btn("SaveBtnExecute", setting, typeof(BtnSaveExecute));
-        PagedList<LoadPanel>("LoadPanel", setting, SaveUnitsPerPage, unit => SlotUnit(unit, typeof(BtnLoadUnit)));
+        var load = Hidden(PagedList<LoadPanel>("LoadPanel", setting, SaveUnitsPerPage, unit => SlotUnit(unit, typeof(BtnLoadUnit))).gameObject);
         Hidden(Obj("LoadAnimation", setting));
+        var other = Hidden(Obj("SettingOtherPanel", setting, typeof(SettingOtherPanel))).GetComponent<SettingOtherPanel>();
+        // One tab a page: save, load or the other settings.
+        var tabs = new[] { save, load, other.gameObject };
+        foreach (var tab in tabs)
+            Btn("Tab" + tab.name, setting).onClick.AddPersistentListener(() => { foreach (var t in tabs) t.SetActive(t == tab); });
 
-        var other = Obj("SettingOtherPanel", setting, typeof(SettingOtherPanel)).GetComponent<SettingOtherPanel>();
         other.LanguageDropdown = Obj("LanguageDropdown", other.gameObject, typeof(Dropdown)).GetComponent<Dropdown>();
         other.LanguageDropdown.options = GlobalValues.SETTING_PARAMETER.LanguageList.Select(x => new Dropdown.OptionData(x)).ToList();
         other.ResolutionDropdown = Obj("ResolutionDropdown", other.gameObject, typeof(Dropdown)).GetComponent<Dropdown>();

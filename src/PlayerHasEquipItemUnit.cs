@@ -10,4 +10,10 @@ public class PlayerHasEquipItemUnit
     public int LV { get; set; } = 1;
     public int ModifiedTime { get; set; }
     public List<int> CustomSkillList { get; set; } = new List<int>();
+
+    /// <summary>The ID, as the god mode panel shows and takes it.</summary>
+    public override string ToString()
+    {
+        return ID.ToString();
+    }
 }
