@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
@@ -14,6 +17,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+    static readonly Dictionary<FieldInfo, object> StartValues = typeof(GlobalValues.GameValues).GetFields().ToDictionary(f => f, f => f.GetValue(null));
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
 
     protected GameTest()
@@ -23,9 +27,7 @@ public abstract class GameTest : IDisposable
         DialogueManager.StopConversation();
         Debug.Lines.Clear();
         Time.timeScale = 1f;
-        foreach (var field in typeof(GlobalValues.GameValues).GetFields())
-            field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-        typeof(GlobalValues.GameValues).TypeInitializer.Invoke(null, null);
+        foreach (var field in StartValues) field.Key.SetValue(null, field.Value);
         Scenes.Register();
         StartGame();
     }
