@@ -27,11 +27,7 @@ public class SettingOtherPanel : MyMonoBehaviour
             StartMenuInit.UILang();
             GameInit.UILang();
         });
-        ResolutionDropdown.onValueChanged.AddListener(index =>
-        {
-            GlobalFuncs.SetSettingValue(GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.RESOLUTION_INDEX, index);
-            Screen.SetResolution(GlobalValues.SETTING_PARAMETER.ResolutionList[index].Item1, GlobalValues.SETTING_PARAMETER.ResolutionList[index].Item2, Screen.fullScreen);
-        });
+        ResolutionDropdown.onValueChanged.AddListener(index => GlobalFuncs.SetSettingValue(GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.RESOLUTION_INDEX, index));
         joinSlider(TalkFrameAlphaSlider, GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.TALK_FRAME_ALPHA);
         joinSlider(VolumeAllSlider, GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_ALL);
         joinSlider(VolumeBGMSlider, GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_BGM);
