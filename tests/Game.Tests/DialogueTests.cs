@@ -1,0 +1,146 @@
+using System;
+using System.Linq;
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class DialogueTests : GameTest
+{
+    static string Running { get { return DialogueManager.MasterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title; } }
+
+    [Fact]
+    public void TheTutorialButtonRunsItsTutorialOnce()
+    {
+        Click("BtnTutorial");
+        Assert.Equal("Tutorial/101", Running);
+        Assert.True(Host.Find("Panel_Tutorial").activeSelf);
+        Assert.Equal("This is the dressing room button.", Text("TutorialText"));
+        Assert.Contains("101", Player.HasTutorialList);
+
+        Click("BtnContinue");
+        Assert.Equal("Press it to change clothes.", Text("TutorialText"));
+        Click("BtnContinue");
+        Assert.False(DialogueManager.isConversationActive);
+        Assert.False(Host.Find("Panel_Tutorial").activeSelf);
+        Click("BtnTutorial");
+        Assert.False(DialogueManager.isConversationActive);
+    }
+
+    [Fact]
+    public void AnUnknownTutorialLogsItsErrorAndAnotherWaitsForTheRunningConversation()
+    {
+        GlobalValues.GameValues.TutorialObj.Execute("999");
+        Assert.False(DialogueManager.isConversationActive);
+        Assert.Contains(Debug.Lines, x => x.StartsWith("Error:") && x.Contains("[999]"));
+
+        DialogueManager.StartConversation("Common");
+        GlobalValues.GameValues.TutorialObj.Execute("102");
+        Wait(0.3f);
+        Assert.Equal("Common", Running);
+        Get<TutorialBtnContinue>("BtnContinue").OnBtn();
+        Assert.Equal("Common", Running);
+        DialogueManager.StopConversation();
+        Wait(0.1f);
+        Assert.Equal("Tutorial/102", Running);
+    }
+
+    [Fact]
+    public void TheLuaFunctionsReadAndChangeThePlayerWhileRegistered()
+    {
+        Click("BtnAVG1");
+        Lua.Call("SetTalk", "hi");
+        Assert.Equal("hi", DialogueLua.GetVariable("Talk"));
+        Assert.Equal(100, Lua.Run("GetPlayerAttr(\"Bugs\")"));
+        Assert.Equal(0, Lua.Call("GetPlayerAttr", "Nothing"));
+        Assert.Contains("[AVG/Chapter1/1]裡的ID[1]", SystemMessages);
+        GlobalValues.GameValues.IsR18 = true;
+        Assert.Equal(true, Lua.Call("CheckR18"));
+
+        Get<CanvasGroup>("MenuAndTalkFrame").alpha = 0;
+        Lua.Call("ChangeActorName", "Player", "Eve");
+        Assert.Equal(1f, Get<CanvasGroup>("MenuAndTalkFrame").alpha);
+        Click("StandStandardDialogueUI");
+        Assert.Equal("Eve", Get<Text>("Text_Name").text);
+
+        Get<MyLuaFunctions>("DialogueSystemObj").enabled = false;
+        foreach (var name in new[] { "SetTalk", "GetPlayerAttr", "SetPlayerAttr", "HasID", "ChangeActorName", "CheckR18" })
+            Assert.Throws<InvalidOperationException>(() => Lua.Call(name, "Bugs", "1"));
+    }
+
+    [Fact]
+    public void SetPlayerAttrAddsWithASignAndReplacesWithout()
+    {
+        Click("BtnAVG1");
+        Lua.Run("SetPlayerAttr(\"Bugs\", \"+5\")");
+        Assert.Equal(105, Player.Bugs);
+        Lua.Run("SetPlayerAttr(\"Bugs\", \"-3\")");
+        Assert.Equal(102, Player.Bugs);
+        Lua.Run("SetPlayerAttr(\"Bugs\", \"4\")");
+        Assert.Equal(4, Player.Bugs);
+        int strength = Player.Strength;
+        Lua.Run("SetPlayerAttr(\"StrengthBase\", \"+2\")");
+        Assert.Equal((12, strength + 2), (Player.StrengthBase, Player.Strength));
+        Lua.Run("SetPlayerAttr(\"Name\", \"+Eve\"); SetPlayerAttr(\"IsDigital\", \"true\")");
+        Assert.Equal(("+Eve", true), (Player.Name, Player.IsDigital));
+        Lua.Run("SetPlayerAttr(\"Nothing\", \"1\")");
+        Assert.Contains("輸入錯的屬性:Nothing", SystemMessages);
+    }
+
+    [Fact]
+    public void HasIDNeedsOneIDOfEveryGroup()
+    {
+        Click("BtnAVG1");
+        Player.HasAVGList.AddRange(new[] { 3, 7 });
+        Assert.Equal(true, Lua.Call("HasID", "HasAVGList", "3or4&7"));
+        Assert.Equal(true, Lua.Call("HasID", "HasAVGList", "4OR3"));
+        Assert.Equal(false, Lua.Call("HasID", "HasAVGList", "4or5&7"));
+        Assert.Equal(false, Lua.Call("HasID", "HasAVGList", "3&8"));
+        Assert.DoesNotContain("[ERROR]", SystemMessages);
+        Lua.Call("HasID", "HasAVGList", "3and4");
+        Assert.Contains("輸入錯的格式:3and4", SystemMessages);
+        Lua.Call("HasID", "NoList", "3");
+        Assert.Contains("HasID[第一格]輸入錯的屬性:NoList", SystemMessages);
+    }
+
+    [Fact]
+    public void HidingThePanelThatDoesNotOwnTheSharedTextLeavesIt()
+    {
+        Click("BtnAVG1");
+        Assert.Equal("Good morning.", Text("Text_Talk"));
+        Click("StandStandardDialogueUI");
+        Assert.Equal("Morning!", Text("Text_Talk"));
+        Assert.True(Host.Find("Text_Talk").activeSelf);
+        Assert.False(Host.Find("PanelNPC").activeSelf);
+        Assert.Equal("morning", DialogueLua.GetVariable("Talk"));
+        Click("StandStandardDialogueUI");
+        Assert.Equal("Let us go.", NowLine);
+        Click("StandStandardDialogueUI");
+        Assert.False(GlobalValues.GameValues.IsInAVG);
+        Assert.Contains(1, Player.HasAVGList);
+        Assert.Equal("", Text("Text_Talk"));
+    }
+
+    [Fact]
+    public void TestModeRunsTheTestTitleASecondAfterTheStart()
+    {
+        var database = JsonUtility.FromJson<DialogueDatabase>(Resources.Load<TextAsset>("DialogueDatabase").text);
+        database.conversations.Add(new Conversation { id = 9, Title = "Other/Common" });
+        foreach (var title in new[] { "Common", "2" })
+        {
+            StartGame();
+            var test = Host.Find("TestConversation").AddComponent<TestConversation>();
+            test.isPublished = true;
+            test.IsTest = true;
+            test.TestTitle = title;
+            test.TestDatabase = database;
+            Wait(0.9f);
+            Assert.False(DialogueManager.isConversationActive);
+            Wait(0.2f);
+            Assert.Equal(title == "Common" ? "Common" : "AVG/Chapter2/2", Running);
+            Assert.Contains(Debug.Lines, x => x.Contains("[Other/Common]"));
+            DialogueManager.StopConversation();
+        }
+        Assert.Contains("測試模式下的AVG:\nAVG/Chapter2/2", SystemMessages);
+    }
+}
