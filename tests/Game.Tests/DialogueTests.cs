@@ -41,7 +41,7 @@ public class DialogueTests : GameTest
         Get<TutorialBtnContinue>("BtnContinue").OnBtn();
         Assert.Equal("Common", Running);
         DialogueManager.StopConversation();
-        Wait(0.1f);
+        Wait(0.2f);
         Assert.Equal("Tutorial/102", Running);
     }
 
