@@ -37,15 +37,15 @@ public class GameInit : MyMonoBehaviour
 
     private void findSceneObjs()
     {
-        GlobalValues.GameObjs.MainPanelObjsDict = findDict<GlobalValues.GameObjs.MainPanelObjsDict_ENUM>("MainPanel");
-        GlobalValues.GameObjs.SettingPanelObjsDict = findDict<GlobalValues.GameObjs.SettingPanelObjsDict_ENUM>("SettingPanel");
-        GlobalValues.GameObjs.AVGPanelObjsDict = findDict<GlobalValues.GameObjs.AVGPanelObjsDict_ENUM>("AVGPanel");
-        GlobalValues.GameObjs.DressingObjsDict = findDict<GlobalValues.GameObjs.DressingObjsDict_ENUM>(uiRoot.name);
-        GlobalValues.GameObjs.EquipmentPanelObjsDict = findDict<GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM>(uiRoot.name);
-        GlobalValues.GameObjs.SavePanelObjsDict = findDict<GlobalValues.GameObjs.SavePanelObjsDict_ENUM>(uiRoot.name);
-        GlobalValues.GameObjs.LoadPanelObjsDict = findDict<GlobalValues.GameObjs.LoadPanelObjsDict_ENUM>(uiRoot.name);
-        GlobalValues.GameObjs.MsgBoxObjsDict = findDict<GlobalValues.GameObjs.MsgBoxObjsDict_ENUM>(uiRoot.name);
-        GlobalValues.GameObjs.TutorialObjsDict = findDict<GlobalValues.GameObjs.TutorialObjsDict_ENUM>(uiRoot.name);
+        GlobalValues.GameObjs.MainPanelObjsDict = findDict<GlobalValues.GameObjs.MainPanelObjsDict_ENUM>(findObj(uiRoot.transform, "MainPanel").transform);
+        GlobalValues.GameObjs.SettingPanelObjsDict = findDict<GlobalValues.GameObjs.SettingPanelObjsDict_ENUM>(findObj(uiRoot.transform, "SettingPanel").transform);
+        GlobalValues.GameObjs.AVGPanelObjsDict = findDict<GlobalValues.GameObjs.AVGPanelObjsDict_ENUM>(uiRoot.transform);
+        GlobalValues.GameObjs.DressingObjsDict = findDict<GlobalValues.GameObjs.DressingObjsDict_ENUM>(uiRoot.transform);
+        GlobalValues.GameObjs.EquipmentPanelObjsDict = findDict<GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM>(uiRoot.transform);
+        GlobalValues.GameObjs.SavePanelObjsDict = findDict<GlobalValues.GameObjs.SavePanelObjsDict_ENUM>(uiRoot.transform);
+        GlobalValues.GameObjs.LoadPanelObjsDict = findDict<GlobalValues.GameObjs.LoadPanelObjsDict_ENUM>(uiRoot.transform);
+        GlobalValues.GameObjs.MsgBoxObjsDict = findDict<GlobalValues.GameObjs.MsgBoxObjsDict_ENUM>(uiRoot.transform);
+        GlobalValues.GameObjs.TutorialObjsDict = findDict<GlobalValues.GameObjs.TutorialObjsDict_ENUM>(uiRoot.transform);
         GlobalValues.GameObjs.StartMenuObj = findObj(uiRoot.transform, "StartMenu");
         GlobalValues.GameObjs.StartMenuLoadPanelObj = findObj(uiRoot.transform, "StartMenuLoadPanel");
         GlobalValues.GameObjs.StartMenuLoadConfirmPanelObj = findObj(uiRoot.transform, "StartMenuLoadConfirmPanel");
@@ -54,10 +54,9 @@ public class GameInit : MyMonoBehaviour
         GlobalValues.GameObjs.SystemMsgScrollViewObj = findObj(uiRoot.transform, "SystemMsgScrollView");
     }
 
-    /// <summary>Each object of the enum's names under the scene object rootName, hidden ones too.</summary>
-    private Dictionary<T, GameObject> findDict<T>(string rootName) where T : struct, Enum
+    /// <summary>Each object of the enum's names under root, hidden ones too.</summary>
+    private static Dictionary<T, GameObject> findDict<T>(Transform root) where T : struct, Enum
     {
-        Transform root = rootName == uiRoot.name ? uiRoot.transform : findObj(uiRoot.transform, rootName).transform;
         return Enum.GetValues(typeof(T)).Cast<T>().ToDictionary(key => key, key => findObj(root, key.ToString()));
     }
 

@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
     {
         Application.persistentDataPath = dataPath;
         PlayerPrefs.Reload();
+        GlobalFuncs.SetSettingValue(GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE, "en");
         DialogueManager.StopConversation();
         Debug.Lines.Clear();
         Time.timeScale = 1f;
