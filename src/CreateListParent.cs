@@ -134,11 +134,11 @@ public class CreateListParent : MyMonoBehaviour
         unit.SetActive(!ht.ContainsKey("activeAll") || (bool)ht["activeAll"]);
         foreach (string key in textKeys.Where(ht.ContainsKey))
         {
-            setText(findChild(unit.transform, key), ht[key]);
+            setText(GlobalFuncs.FindChild(unit.transform, key), ht[key]);
         }
         foreach (string key in ht.Keys.Cast<string>().Where(k => k.StartsWith("active_")))
         {
-            findChild(unit.transform, key.Substring("active_".Length)).gameObject.SetActive((bool)ht[key]);
+            GlobalFuncs.FindChild(unit.transform, key.Substring("active_".Length)).SetActive((bool)ht[key]);
         }
         Button btn = unit.GetComponent<Button>();
         if (btn != null)
@@ -153,20 +153,7 @@ public class CreateListParent : MyMonoBehaviour
         }
     }
 
-    private static Transform findChild(Transform parent, string childName)
-    {
-        foreach (Transform child in parent)
-        {
-            Transform found = child.name == childName ? child : findChild(child, childName);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
-    }
-
-    private static void setText(Transform target, object value)
+    private static void setText(GameObject target, object value)
     {
         string str = value is IEnumerable list && !(value is string) ? string.Join(",", list.Cast<object>()) : (value ?? "").ToString();
         if (target.GetComponent<TextMeshProUGUI>() != null)

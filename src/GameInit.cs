@@ -37,8 +37,8 @@ public class GameInit : MyMonoBehaviour
 
     private void findSceneObjs()
     {
-        GlobalValues.GameObjs.MainPanelObjsDict = findDict<GlobalValues.GameObjs.MainPanelObjsDict_ENUM>(findObj(uiRoot.transform, "MainPanel").transform);
-        GlobalValues.GameObjs.SettingPanelObjsDict = findDict<GlobalValues.GameObjs.SettingPanelObjsDict_ENUM>(findObj(uiRoot.transform, "SettingPanel").transform);
+        GlobalValues.GameObjs.MainPanelObjsDict = findDict<GlobalValues.GameObjs.MainPanelObjsDict_ENUM>(GlobalFuncs.FindChild(uiRoot.transform, "MainPanel").transform);
+        GlobalValues.GameObjs.SettingPanelObjsDict = findDict<GlobalValues.GameObjs.SettingPanelObjsDict_ENUM>(GlobalFuncs.FindChild(uiRoot.transform, "SettingPanel").transform);
         GlobalValues.GameObjs.AVGPanelObjsDict = findDict<GlobalValues.GameObjs.AVGPanelObjsDict_ENUM>(uiRoot.transform);
         GlobalValues.GameObjs.DressingObjsDict = findDict<GlobalValues.GameObjs.DressingObjsDict_ENUM>(uiRoot.transform);
         GlobalValues.GameObjs.EquipmentPanelObjsDict = findDict<GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM>(uiRoot.transform);
@@ -46,31 +46,18 @@ public class GameInit : MyMonoBehaviour
         GlobalValues.GameObjs.LoadPanelObjsDict = findDict<GlobalValues.GameObjs.LoadPanelObjsDict_ENUM>(uiRoot.transform);
         GlobalValues.GameObjs.MsgBoxObjsDict = findDict<GlobalValues.GameObjs.MsgBoxObjsDict_ENUM>(uiRoot.transform);
         GlobalValues.GameObjs.TutorialObjsDict = findDict<GlobalValues.GameObjs.TutorialObjsDict_ENUM>(uiRoot.transform);
-        GlobalValues.GameObjs.StartMenuObj = findObj(uiRoot.transform, "StartMenu");
-        GlobalValues.GameObjs.StartMenuLoadPanelObj = findObj(uiRoot.transform, "StartMenuLoadPanel");
-        GlobalValues.GameObjs.StartMenuLoadConfirmPanelObj = findObj(uiRoot.transform, "StartMenuLoadConfirmPanel");
-        GlobalValues.GameObjs.GodModeObj = findObj(uiRoot.transform, "GodModeObj");
-        GlobalValues.GameObjs.DialogueSystemObj = findObj(uiRoot.transform, "DialogueSystemObj");
-        GlobalValues.GameObjs.SystemMsgScrollViewObj = findObj(uiRoot.transform, "SystemMsgScrollView");
+        GlobalValues.GameObjs.StartMenuObj = GlobalFuncs.FindChild(uiRoot.transform, "StartMenu");
+        GlobalValues.GameObjs.StartMenuLoadPanelObj = GlobalFuncs.FindChild(uiRoot.transform, "StartMenuLoadPanel");
+        GlobalValues.GameObjs.StartMenuLoadConfirmPanelObj = GlobalFuncs.FindChild(uiRoot.transform, "StartMenuLoadConfirmPanel");
+        GlobalValues.GameObjs.GodModeObj = GlobalFuncs.FindChild(uiRoot.transform, "GodModeObj");
+        GlobalValues.GameObjs.DialogueSystemObj = GlobalFuncs.FindChild(uiRoot.transform, "DialogueSystemObj");
+        GlobalValues.GameObjs.SystemMsgScrollViewObj = GlobalFuncs.FindChild(uiRoot.transform, "SystemMsgScrollView");
     }
 
     /// <summary>Each object of the enum's names under root, hidden ones too.</summary>
     private static Dictionary<T, GameObject> findDict<T>(Transform root) where T : struct, Enum
     {
-        return Enum.GetValues(typeof(T)).Cast<T>().ToDictionary(key => key, key => findObj(root, key.ToString()));
-    }
-
-    private static GameObject findObj(Transform parent, string objName)
-    {
-        foreach (Transform child in parent)
-        {
-            GameObject found = child.name == objName ? child.gameObject : findObj(child, objName);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
+        return Enum.GetValues(typeof(T)).Cast<T>().ToDictionary(key => key, key => GlobalFuncs.FindChild(root, key.ToString()));
     }
 
     private static string loadText(string path)

@@ -95,6 +95,20 @@ public class GlobalFuncs
         }
     }
 
+    /// <summary>The first object of that name under parent, hidden ones too, or null.</summary>
+    public static GameObject FindChild(Transform parent, string childName)
+    {
+        foreach (Transform child in parent)
+        {
+            GameObject found = child.name == childName ? child.gameObject : FindChild(child, childName);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
     /// <summary>The element of arr with that ID, or null.</summary>
     public static object IDFindData(int id, Array arr, bool isShowError)
     {
