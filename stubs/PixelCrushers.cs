@@ -1,13 +1,13 @@
 // Stand-in for the Pixel Crushers Dialogue System (not the package itself): a database of
 // conversations run one entry after another, subtitle panels, a typewriter effect, conversation
-// events, and a tiny "Lua" that only runs plain calls to functions registered by the game.
+// events, and the game's Lua functions, conditions and scripts run by MoonSharp.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
-using System.Text.RegularExpressions;
+using MoonSharp.Interpreter;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -309,91 +309,62 @@ namespace PixelCrushers.DialogueSystem
         }
     }
 
-    /// <summary>Variables and actor fields kept for the dialogue.</summary>
+    /// <summary>Variables, the Lua table <c>Variable</c>, and actor fields kept for the dialogue.</summary>
     public static class DialogueLua
     {
-        static readonly Dictionary<string, object> variables = new Dictionary<string, object>();
         static readonly Dictionary<string, object> actorFields = new Dictionary<string, object>();
+        static Table variables { get { return Lua.script.Globals.Get("Variable").Table; } }
 
-        public static void SetVariable(string name, object value) { variables[name] = value; }
-        public static object GetVariable(string name) { return variables.TryGetValue(name, out var value) ? value : null; }
+        public static void SetVariable(string name, object value) { variables.Set(name, DynValue.FromObject(Lua.script, value)); }
+        public static object GetVariable(string name) { return variables.Get(name).ToObject(); }
         public static void SetActorField(string actor, string field, object value) { actorFields[actor + "\n" + field] = value; }
         public static object GetActorField(string actor, string field) { return actorFields.TryGetValue(actor + "\n" + field, out var value) ? value : null; }
     }
 
-    /// <summary>
-    /// Not Lua: runs a sequence of calls such as <c>F("a", 5, true); not G()</c> to the registered
-    /// functions, with string, number, true, false and nil arguments.
-    /// </summary>
+    /// <summary>Lua run by MoonSharp in one shared script, whose globals hold the registered functions and <c>Variable</c>.</summary>
     public static class Lua
     {
-        static readonly Dictionary<string, KeyValuePair<object, MethodInfo>> functions = new Dictionary<string, KeyValuePair<object, MethodInfo>>();
-        const string StringLiteral = @"""(?:[^""\\]|\\.)*""|'(?:[^'\\]|\\.)*'";
-        static readonly Regex Statement = new Regex(@"\G[\s;]*(not\s+)?([A-Za-z_]\w*)\s*\(((?:" + StringLiteral + @"|[^()""'])*)\)[\s;]*");
-        static readonly Regex Argument = new Regex(@"\G\s*(" + StringLiteral + @"|-?\d+(?:\.\d+)?|true|false|nil)\s*(?:,|$)");
+        internal static readonly Script script = CreateScript();
 
-        public static void RegisterFunction(string functionName, object target, MethodInfo method) { functions[functionName] = new KeyValuePair<object, MethodInfo>(target, method); }
-        public static void UnregisterFunction(string functionName) { functions.Remove(functionName); }
-
-        /// <summary>Invokes the registered method, converting the arguments to its parameter types.</summary>
-        public static object Call(string functionName, params object[] args)
+        /// <summary>
+        /// MoonSharp takes the stand-in's UnityEngine types for Unity and prints that it cannot read
+        /// Lua files from Unity's assets, which the game never loads; that line is left out.
+        /// </summary>
+        static Script CreateScript()
         {
-            if (!functions.TryGetValue(functionName, out var function))
-                throw new InvalidOperationException("Lua: function '" + functionName + "' is not registered");
-            var parameters = function.Value.GetParameters();
-            var values = new object[parameters.Length];
-            for (int i = 0; i < parameters.Length; i++)
-                values[i] = i < args.Length ? ConvertTo(args[i], parameters[i].ParameterType) : parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
-            return function.Value.Invoke(function.Value.IsStatic ? null : function.Key, BindingFlags.DoNotWrapExceptions, null, values, null);
+            var output = Console.Out;
+            Console.SetOut(System.IO.TextWriter.Null);
+            try { return new Script(); }
+            finally { Console.SetOut(output); }
         }
+
+        static Lua() { script.Globals["Variable"] = new Table(script); }
+
+        /// <summary>Makes the method a Lua global, converting the arguments to its parameter types.</summary>
+        public static void RegisterFunction(string functionName, object target, MethodInfo method)
+        {
+            var parameters = method.GetParameters();
+            script.Globals[functionName] = DynValue.NewCallback((context, args) =>
+            {
+                var values = new object[parameters.Length];
+                for (int i = 0; i < parameters.Length; i++)
+                    values[i] = i < args.Count ? ConvertTo(args[i].ToObject(), parameters[i].ParameterType) : parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
+                return DynValue.FromObject(script, method.Invoke(method.IsStatic ? null : target, BindingFlags.DoNotWrapExceptions, null, values, null));
+            }, functionName);
+        }
+
+        public static void UnregisterFunction(string functionName) { script.Globals.Remove(functionName); }
 
         static object ConvertTo(object value, Type type)
         {
             return value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Runs the calls in order and returns the last one's result; empty code gives null.</summary>
-        public static object Run(string code)
-        {
-            if (string.IsNullOrWhiteSpace(code)) return null;
-            object result = null;
-            int at = 0;
-            while (at < code.Length)
-            {
-                var m = Statement.Match(code, at);
-                if (!m.Success || m.Length == 0) throw new FormatException("Lua: cannot run '" + code + "' at " + at);
-                at += m.Length;
-                result = Call(m.Groups[2].Value, ParseArguments(m.Groups[3].Value, code));
-                if (m.Groups[1].Success) result = !(result is bool b ? b : result != null);
-            }
-            return result;
-        }
+        /// <summary>Runs Lua statements and gives what they return (numbers as double); empty code gives null.</summary>
+        public static object Run(string code) { return string.IsNullOrWhiteSpace(code) ? null : script.DoString(code).ToObject(); }
 
-        static object[] ParseArguments(string text, string code)
-        {
-            var args = new List<object>();
-            int at = 0;
-            while (!string.IsNullOrWhiteSpace(text.Substring(at)))
-            {
-                var m = Argument.Match(text, at);
-                if (!m.Success || m.Length == 0) throw new FormatException("Lua: bad arguments in '" + code + "'");
-                at += m.Length;
-                string token = m.Groups[1].Value;
-                if (token[0] == '"' || token[0] == '\'') args.Add(Regex.Replace(token.Substring(1, token.Length - 2), @"\\(.)", e => e.Groups[1].Value == "n" ? "\n" : e.Groups[1].Value));
-                else if (token == "true" || token == "false") args.Add(token == "true");
-                else if (token == "nil") args.Add(null);
-                else args.Add(double.Parse(token, CultureInfo.InvariantCulture));
-            }
-            return args.ToArray();
-        }
-
-        /// <summary>Empty is true; otherwise what Run gives, which must be a bool.</summary>
-        public static bool IsTrue(string condition)
-        {
-            if (string.IsNullOrWhiteSpace(condition)) return true;
-            if (Run(condition) is bool result) return result;
-            throw new InvalidOperationException("Lua: condition '" + condition + "' is not true or false");
-        }
+        /// <summary>Empty is true; otherwise the Lua expression's value, where only nil and false are false.</summary>
+        public static bool IsTrue(string condition) { return string.IsNullOrWhiteSpace(condition) || script.DoString("return " + condition).CastToBool(); }
     }
 
     public static class SymbolExtensions

@@ -1,5 +1,5 @@
-using System;
 using System.Linq;
+using MoonSharp.Interpreter;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.UI;
@@ -49,23 +49,23 @@ public class DialogueTests : GameTest
     public void TheLuaFunctionsReadAndChangeThePlayerWhileRegistered()
     {
         Click("BtnAVG1");
-        Lua.Call("SetTalk", "hi");
+        Lua.Run("SetTalk(\"hi\")");
         Assert.Equal("hi", DialogueLua.GetVariable("Talk"));
-        Assert.Equal(100, Lua.Run("GetPlayerAttr(\"Bugs\")"));
-        Assert.Equal(0, Lua.Call("GetPlayerAttr", "Nothing"));
+        Assert.Equal(100.0, Lua.Run("return GetPlayerAttr(\"Bugs\")"));
+        Assert.Equal(0.0, Lua.Run("return GetPlayerAttr(\"Nothing\")"));
         Assert.Contains("[AVG/Chapter1/1]裡的ID[1]", SystemMessages);
         GlobalValues.GameValues.IsR18 = true;
-        Assert.Equal(true, Lua.Call("CheckR18"));
+        Assert.True(Lua.IsTrue("CheckR18()"));
 
         Get<CanvasGroup>("MenuAndTalkFrame").alpha = 0;
-        Lua.Call("ChangeActorName", "Player", "Eve");
+        Lua.Run("ChangeActorName(\"Player\", \"Eve\")");
         Assert.Equal(1f, Get<CanvasGroup>("MenuAndTalkFrame").alpha);
         Click("StandStandardDialogueUI");
         Assert.Equal("Eve", Get<Text>("Text_Name").text);
 
         Get<MyLuaFunctions>("DialogueSystemObj").enabled = false;
         foreach (var name in new[] { "SetTalk", "GetPlayerAttr", "SetPlayerAttr", "HasID", "ChangeActorName", "CheckR18" })
-            Assert.Throws<InvalidOperationException>(() => Lua.Call(name, "Bugs", "1"));
+            Assert.Throws<ScriptRuntimeException>(() => Lua.Run(name + "(\"Bugs\", \"1\")"));
     }
 
     [Fact]
@@ -92,14 +92,14 @@ public class DialogueTests : GameTest
     {
         Click("BtnAVG1");
         Player.HasAVGList.AddRange(new[] { 3, 7 });
-        Assert.Equal(true, Lua.Call("HasID", "HasAVGList", "3or4&7"));
-        Assert.Equal(true, Lua.Call("HasID", "HasAVGList", "4OR3"));
-        Assert.Equal(false, Lua.Call("HasID", "HasAVGList", "4or5&7"));
-        Assert.Equal(false, Lua.Call("HasID", "HasAVGList", "3&8"));
+        Assert.True(Lua.IsTrue("HasID(\"HasAVGList\", \"3or4&7\")"));
+        Assert.True(Lua.IsTrue("HasID(\"HasAVGList\", \"4OR3\")"));
+        Assert.False(Lua.IsTrue("HasID(\"HasAVGList\", \"4or5&7\")"));
+        Assert.False(Lua.IsTrue("HasID(\"HasAVGList\", \"3&8\")"));
         Assert.DoesNotContain("[ERROR]", SystemMessages);
-        Lua.Call("HasID", "HasAVGList", "3and4");
+        Lua.Run("HasID(\"HasAVGList\", \"3and4\")");
         Assert.Contains("輸入錯的格式:3and4", SystemMessages);
-        Lua.Call("HasID", "NoList", "3");
+        Lua.Run("HasID(\"NoList\", \"3\")");
         Assert.Contains("HasID[第一格]輸入錯的屬性:NoList", SystemMessages);
     }
 
