@@ -122,6 +122,29 @@ public class DialogueTests : GameTest
     }
 
     [Fact]
+    public void AComparisonAndAVariableDecideWhetherALineShows()
+    {
+        foreach (var (bugs, line) in new[] { (100, "My eyes flicker."), (110, null) })
+        {
+            Player.Bugs = bugs;
+            Click("BtnAVG2");
+            Click("StandStandardDialogueUI");
+            Assert.Equal(line, NowLine);
+            DialogueManager.StopConversation();
+        }
+        Player.HasAVGList.Add(1);
+        foreach (var (talk, line) in new[] { ("morning", "You look tired."), ("evening", "Let us go.") })
+        {
+            Click("BtnAVG1");
+            Click("StandStandardDialogueUI");
+            Lua.Run("SetTalk(\"" + talk + "\")");
+            Click("StandStandardDialogueUI");
+            Assert.Equal(line, NowLine);
+            DialogueManager.StopConversation();
+        }
+    }
+
+    [Fact]
     public void TestModeRunsTheTestTitleASecondAfterTheStart()
     {
         var database = JsonUtility.FromJson<DialogueDatabase>(Resources.Load<TextAsset>("DialogueDatabase").text);
