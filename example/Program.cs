@@ -23,7 +23,7 @@ public static class Program
         Engine.Frame();
         Console.WriteLine("Scene " + SceneManager.activeScene + " opened. " + Help);
         foreach (var message in Debug.Lines) Console.WriteLine("  log: " + message);
-        Console.WriteLine("StartMenu: " + Describe("StartMenu"));
+        Console.WriteLine(Describe("StartMenu"));
 
         var before = Host.Snapshot();
         int logged = Debug.Lines.Count;
