@@ -153,25 +153,26 @@ public class MyLuaFunctions : MyMonoBehaviour
                     }
                     // Ints are parsed as float and then truncated, so "2.7" adds 2.
                     int newValue = (int)(float.Parse(varValue, System.Globalization.CultureInfo.InvariantCulture));
+                    int delta = oldValue + newValue - (int)property.GetValue(GlobalValues.GameValues.PlayerData);
                     property.SetValue(GlobalValues.GameValues.PlayerData, oldValue + newValue);
 
-                    // Changing a *Base stat also adds the same delta to its derived stat, so the
+                    // Changing a *Base stat also adds the same change to its derived stat, so the
                     // two stay in step.
                     if (attrName == "StrengthBase")
                     {
-                        GlobalValues.GameValues.PlayerData.Strength += newValue;
+                        GlobalValues.GameValues.PlayerData.Strength += delta;
                     }
                     else if (attrName == "DriveBase")
                     {
-                        GlobalValues.GameValues.PlayerData.Drive += newValue;
+                        GlobalValues.GameValues.PlayerData.Drive += delta;
                     }
                     else if (attrName == "CalculationBase")
                     {
-                        GlobalValues.GameValues.PlayerData.Calculation += newValue;
+                        GlobalValues.GameValues.PlayerData.Calculation += delta;
                     }
                     else if (attrName == "PerformanceBase")
                     {
-                        GlobalValues.GameValues.PlayerData.Performance += newValue;
+                        GlobalValues.GameValues.PlayerData.Performance += delta;
                     }
                 }
                 break;
