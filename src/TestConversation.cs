@@ -37,7 +37,7 @@ public class TestConversation : MyMonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        if (IsTest)
+        if (IsTest && !isPublished)
         {
             // Test mode replaces every loaded database with TestDatabase alone.
             DialogueManager.databaseManager.Clear();
@@ -95,11 +95,11 @@ public class TestConversation : MyMonoBehaviour
     }
 
     /// <summary>
-    /// dataDict is filled only in Start under IsTest, which is why this is gated.
+    /// dataDict is filled only in Start, in an unpublished test build, which is why this is gated.
     /// </summary>
     public void OnBtn()
     {
-        if (IsTest)
+        if (IsTest && !isPublished)
         {
             DialogueManager.StartConversation(dataDict[TestTitle]);
 

@@ -81,6 +81,8 @@ public class DialogueTests : GameTest
         int strength = Player.Strength;
         Lua.Run("SetPlayerAttr(\"StrengthBase\", \"+2\")");
         Assert.Equal((12, strength + 2), (Player.StrengthBase, Player.Strength));
+        Lua.Run("SetPlayerAttr(\"StrengthBase\", \"20\")");
+        Assert.Equal((20, strength + 10), (Player.StrengthBase, Player.Strength));
         Lua.Run("SetPlayerAttr(\"Name\", \"+Eve\"); SetPlayerAttr(\"IsDigital\", \"true\")");
         Assert.Equal(("+Eve", true), (Player.Name, Player.IsDigital));
         Lua.Run("SetPlayerAttr(\"Nothing\", \"1\")");
@@ -145,15 +147,22 @@ public class DialogueTests : GameTest
     }
 
     [Fact]
-    public void TestModeRunsTheTestTitleASecondAfterTheStart()
+    public void TestModeRunsTheTestTitleASecondAfterTheStartOfAnUnpublishedBuild()
     {
         var database = JsonUtility.FromJson<DialogueDatabase>(Resources.Load<TextAsset>("DialogueDatabase").text);
         database.conversations.Add(new Conversation { id = 9, Title = "Other/Common" });
+        var published = Host.Find("TestConversation").AddComponent<TestConversation>();
+        published.isPublished = true;
+        published.IsTest = true;
+        published.TestTitle = "Common";
+        published.TestDatabase = database;
+        Wait(1.1f);
+        Assert.False(DialogueManager.isConversationActive);
+        Assert.Null(DialogueManager.MasterDatabase.GetConversation("Other/Common"));
         foreach (var title in new[] { "Common", "2" })
         {
             StartGame();
             var test = Host.Find("TestConversation").AddComponent<TestConversation>();
-            test.isPublished = true;
             test.IsTest = true;
             test.TestTitle = title;
             test.TestDatabase = database;
