@@ -97,8 +97,7 @@ public class BtnSetParameter : BtnCtrlParent
             }
         }
 
-        // The property is looked up on the PlayerData type, whatever type was passed in.
-        PropertyInfo propertyInfo = GlobalValues.GameValues.PlayerData.GetType().GetProperty(varName);
+        PropertyInfo propertyInfo = type.GetProperty(varName);
         if (propertyInfo != null)
         {
             name = propertyInfo.Name;
@@ -178,6 +177,7 @@ public class BtnSetParameter : BtnCtrlParent
                 // A copy is taken so the typed equipment lists can be put back if an ID is not
                 // found.
                 List<List<int>> copyList = ((List<List<int>>)GlobalValues.GameValues.HasEquipmentWithTypeList.ToList());
+                List<int> IntList = varValue.Split(',').Select(int.Parse).ToList();
                 GlobalValues.GameValues.HasEquipmentWithTypeList.Clear();
 
                 // One empty list per equipment type, so the type index used below is always in
@@ -189,7 +189,6 @@ public class BtnSetParameter : BtnCtrlParent
                 }
 
                 List<PlayerHasEquipItemUnit> DataObjList = new List<PlayerHasEquipItemUnit>();
-                List<int> IntList = varValue.Split(',').Select(int.Parse).ToList();
                 int nums = IntList.Count;
                 for (int i = 0; i < nums; i++)
                 {
