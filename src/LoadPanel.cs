@@ -34,7 +34,7 @@ public class LoadPanel : CreateListParent
         else
         {
             hashtable.Add("active_TextmeshNotChangeFont_name", false);
-            hashtable.Add("active_textmesh_noData", false);
+            hashtable.Add("active_textmesh_noData", true);
             hashtable.Add("Interactable", false); //for Edit
         }
 

@@ -33,7 +33,6 @@ public class SavePanel : CreateListParent
         else
         {
             hashtable.Add("active_TextmeshNotChangeFont_name", false);
-            // Empty slots show the no-data text here, unlike the load list.
             hashtable.Add("active_textmesh_noData", true);
         }
 
