@@ -39,6 +39,7 @@ public class UpdateManager : MyMonoBehaviour {
             int numResult = -1;
             // int.TryParse に成功した または Common
             if( int.TryParse(talking_realTitle, out numResult) || talking_realTitle == "Common" ){
+                if (talking_realTitle == "Common") { numResult = -1; }
                 // AchievementData.AVGListに存在する、またはAlbumMode、FastForwardなら見れる
                 // ScreenCloseじゃなくて 設定とLOGじゃない なら＝UIが表示中であれば 見れる
                 if ((GlobalValues.GameValues.AchievementData.AVGList.Contains(numResult) || GlobalValues.GameValues.IsAlbumMood || GlobalValues.GameValues.IsFastForward)
