@@ -15,7 +15,7 @@ public class SavePanel : CreateListParent
     private void initData()
     {
         //資料
-        commonInitData(150);
+        commonInitData(DataManager.SaveFileCount);
     }
 
     protected override void commonDealDataInfor(int index)
