@@ -96,20 +96,21 @@ public class BtnDressingUnit : BtnCtrlParent
             //check bug, if bug lower than stander, update image
             if (GlobalValues.GameValues.PlayerData.Bugs < GlobalValues.GameValues.EquipBugDataArr[0].Max)
             {
-                if (thisEquipmentType == 2)
+                if (thisEquipmentType == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.WEAR)
                 {
 
-                    GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[1], thiseqID);
+                    GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY], thiseqID);
                 }
                 else
                 {
 
-                    GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[1], GlobalValues.GameValues.PlayerData.EquipNowList[2]);
+                    GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY],
+                        GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.WEAR]);
                 }
 
             }
 
-            // Worn equipment is updated last, after the bug check has read the old type-2 value.
+            // Worn equipment is updated last, after the bug check has read the old wear value.
             GlobalValues.GameValues.PlayerData.EquipNowList[thisEquipmentType] = thiseqID;
 
 

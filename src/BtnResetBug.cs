@@ -3,10 +3,11 @@ public class BtnResetBug : BtnCtrlParent
 {
     public override void OnBtn()
     {
-        // Bugs goes back to 100 before the images are rechecked for the worn types 1 and 2.
+        // Bugs goes back to 100 before the images are rechecked for the worn body and wear.
         GlobalValues.GameValues.PlayerData.Bugs = 100;
 
-        GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.PlayerData.EquipNowList[1], GlobalValues.GameValues.PlayerData.EquipNowList[2]);
+        GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY],
+            GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.WEAR]);
 
 
     }
