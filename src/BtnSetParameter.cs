@@ -176,7 +176,7 @@ public class BtnSetParameter : BtnCtrlParent
             {
                 // A copy is taken so the typed equipment lists can be put back if an ID is not
                 // found.
-                List<List<int>> copyList = ((List<List<int>>)GlobalValues.GameValues.HasEquipmentWithTypeList.ToList());
+                List<List<int>> copyList = GlobalValues.GameValues.HasEquipmentWithTypeList.ToList();
                 List<int> IntList = varValue.Split(',').Select(int.Parse).ToList();
                 GlobalValues.GameValues.HasEquipmentWithTypeList.Clear();
 

@@ -17,7 +17,7 @@ public class TutorialBtnContinue : MyMonoBehaviour {
             string MyTitle = DialogueManager.masterDatabase.GetConversation(MyID).Title;
             // Compares only the last part of the title after "/", so "A/B/12" matches "12".
             string[] temp = MyTitle.Split('/');
-            MyTitle = (string)temp[temp.Length - 1];
+            MyTitle = temp[temp.Length - 1];
 
             if (TutorialIDArr.Contains(MyTitle))
             {
