@@ -43,10 +43,7 @@ public class TestConversation : MyMonoBehaviour
             DialogueManager.databaseManager.Clear();
             DialogueManager.AddDatabase(TestDatabase);
 
-            var tempList = TestDatabase.conversations;
-
-
-            foreach (var asset in tempList)
+            foreach (var asset in TestDatabase.conversations)
             {
                 // Keys are the last '/' segment of each title, so TestTitle can be a short name.
                 // On duplicates the first title is kept and the clash is logged.

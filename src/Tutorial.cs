@@ -33,8 +33,6 @@ public class Tutorial
                 GlobalValues.GameObjs.DialogueSystemObj.GetComponent<DialogueSystemEvents>().conversationEvents.onConversationEnd.RemoveAllListeners();
 
                 GlobalValues.GameValues.IsInTutorial = true;
-                int MyNum;
-                int.TryParse(key, out MyNum);
 
                 GlobalValues.GameObjs.TutorialObjsDict[GlobalValues.GameObjs.TutorialObjsDict_ENUM.Panel_Tutorial].SetActive(true);
 

@@ -31,8 +31,7 @@ public class UpdateManager : MyMonoBehaviour {
             // Only the last '/'-separated segment of the conversation title is used; it must parse
             // as an int or equal "Common" for any dialogue input below to run.
             string talking_realTitle = DialogueManager.masterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title;
-            string[] temp = new string[talking_realTitle.Split('/').Length];
-            temp = talking_realTitle.Split('/');
+            string[] temp = talking_realTitle.Split('/');
             talking_realTitle = temp[temp.Length - 1]; // 「/」で分けた後、配列の一番後ろを採用
             // Stays -1 when the title is "Common", so AVGList.Contains only passes then if -1 is
             // in the list; otherwise album mode or fast-forward must be on.
@@ -155,7 +154,7 @@ public class UpdateManager : MyMonoBehaviour {
             if (isGodMode) {
                 isGodMode = false;
                 GlobalValues.GameObjs.GodModeObj.GetComponent<CanvasGroup>().alpha = 0f;
-                GlobalValues.GameObjs.GodModeObj.GetComponent<CanvasGroup>().blocksRaycasts = false;;
+                GlobalValues.GameObjs.GodModeObj.GetComponent<CanvasGroup>().blocksRaycasts = false;
             } else {
                 isGodMode = true;
                 GlobalValues.GameObjs.GodModeObj.GetComponent<CanvasGroup>().alpha = 1f;
