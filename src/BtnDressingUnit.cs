@@ -12,7 +12,7 @@ public class BtnDressingUnit : BtnCtrlParent
     private int pageBtnIndex = 0; //Use for check which btn in unit array
     private int thisEquipmentType = 0;
     private int thiseqID;
-    private EquipmentData thisEqIndexInData;
+    private EquipmentData thisEqData;
     private GameObject thisEqTypeTextObj;
     private DressingPanel ctrlPanel;
     private BtnCommonFunc btnCommonFunc = new BtnCommonFunc();
@@ -53,7 +53,7 @@ public class BtnDressingUnit : BtnCtrlParent
             }
 
             thiseqID = GlobalValues.GameValues.DressingWithTypeList[thisEquipmentType][thisBtnIndex];
-            thisEqIndexInData = Array.Find(GlobalValues.GameValues.EquipmentDataArr, x => x.ID == thiseqID);
+            thisEqData = Array.Find(GlobalValues.GameValues.EquipmentDataArr, x => x.ID == thiseqID);
 
 
             thisEqTypeTextObj = GlobalValues.GameObjs.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentRobotBody].transform.GetChild(thisEquipmentType).gameObject;

@@ -198,25 +198,25 @@ public class BtnSetParameter : BtnCtrlParent
 
                     // Level, modify time and custom skills carry over from an equipment entry the
                     // player already has; new ones start at level 1.
-                    var obj1 = (PlayerHasEquipItemUnit)GlobalFuncs.IDFindData(IntList[i], GlobalValues.GameValues.PlayerData.HasEquipmentList.ToArray(), false);
-                    if (obj1 != null)
+                    var ownedUnit = (PlayerHasEquipItemUnit)GlobalFuncs.IDFindData(IntList[i], GlobalValues.GameValues.PlayerData.HasEquipmentList.ToArray(), false);
+                    if (ownedUnit != null)
                     {
-                        lv = obj1.LV;
-                        modifiedTime = obj1.ModifiedTime;
-                        customSkillList = obj1.CustomSkillList;
+                        lv = ownedUnit.LV;
+                        modifiedTime = ownedUnit.ModifiedTime;
+                        customSkillList = ownedUnit.CustomSkillList;
                     }
 
                     UpdatePlayerEquipment vo = new UpdatePlayerEquipment();
-                    EquipmentData obj2 = (EquipmentData)GlobalFuncs.IDFindData(IntList[i], GlobalValues.GameValues.EquipmentDataArr, true);
+                    EquipmentData equipmentData = (EquipmentData)GlobalFuncs.IDFindData(IntList[i], GlobalValues.GameValues.EquipmentDataArr, true);
                     // An unknown ID restores the old lists and throws, so the error message is
                     // shown.
-                    if (obj2 == null)
+                    if (equipmentData == null)
                     {
                         GlobalValues.GameValues.HasEquipmentWithTypeList = copyList.ToList();
                         throw new Exception();
                     }
                     PlayerHasEquipItemUnit playerHasEquipItemUnitObj = new PlayerHasEquipItemUnit();
-                    playerHasEquipItemUnitObj.ID = obj2.ID;
+                    playerHasEquipItemUnitObj.ID = equipmentData.ID;
                     playerHasEquipItemUnitObj.CustomSkillList = customSkillList;
                     playerHasEquipItemUnitObj.LV = lv;
                     playerHasEquipItemUnitObj.ModifiedTime = modifiedTime;

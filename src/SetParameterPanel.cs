@@ -39,11 +39,11 @@ public class SetParameterPanel : CreateListParent
             }
 
             // Properties are listed before fields for each type, so rows follow that order.
-            MemberInfo[] infoA = GlobalValues.VarForGodMode.ClassType[i].GetProperties();
-            runAllClassVar(infoA, ref unit_lists_data, obj);
+            MemberInfo[] infoArr = GlobalValues.VarForGodMode.ClassType[i].GetProperties();
+            runAllClassVar(infoArr, ref unit_lists_data, obj);
 
-            infoA = GlobalValues.VarForGodMode.ClassType[i].GetFields();
-            runAllClassVar(infoA, ref unit_lists_data, obj);
+            infoArr = GlobalValues.VarForGodMode.ClassType[i].GetFields();
+            runAllClassVar(infoArr, ref unit_lists_data, obj);
         }
     }
 
