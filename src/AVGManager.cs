@@ -13,7 +13,7 @@ public class AVGManager
         string title = GlobalValues.GameValues.ConversationTileDict[avgData.ID.ToString()];
         if (isShowMsg)
         {
-            GlobalFuncs.SystemMsgAddWords(msg + title, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
+            GlobalFuncs.SystemMsgAddWords(msg + title, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.NOTHING);
         }
         GlobalValues.GameValues.IsInAVG = true;
         GlobalValues.GameValues.NowExecuteAVGData = avgData;

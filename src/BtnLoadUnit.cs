@@ -112,7 +112,7 @@ public class BtnLoadUnit : BtnCtrlParent
 
         MsgYesBtn.onClick.AddListener(delegate
         {
-                GlobalFuncs.CheckToCloseWithReStasrt();
+                GlobalFuncs.CheckToCloseWithReStart();
 
             GlobalValues.GameObjs.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadAnimation].SetActive(true);
 

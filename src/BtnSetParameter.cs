@@ -46,14 +46,14 @@ public class BtnSetParameter : BtnCtrlParent
                 }
             }
             // Reached even when no type name matched and nothing changed.
-            GlobalFuncs.SystemMsgAddWords($"<i><color='#00ff00'>參數設定完畢</color></i>", GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
+            GlobalFuncs.SystemMsgAddWords($"<i><color='#00ff00'>參數設定完畢</color></i>", GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.NOTHING);
             GlobalFuncs.ShowAllPlayerData();
         }
         catch (Exception e)
         {
             GlobalFuncs.SystemMsgAddWords($"{e.Message}\n<i><color='#ff0000'>*****Error*****\n你不能這樣設定參數" +
                 $"\n是數字請輸數字,是字串請輸入字串" +
-                $"\n*****Error*****</color></i>", GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
+                $"\n*****Error*****</color></i>", GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.NOTHING);
         }
     }
 

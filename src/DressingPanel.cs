@@ -55,10 +55,10 @@ public class DressingPanel : CreateListParent
                         // A bad string becomes an empty array, so the loop below never runs and
                         // the name stays shown.
                         conditionsArr = new int[0];
-                        string errorMGS = $"{e.ToString()}\n格式有誤，請檢查DressingData.xlsx,ID為" +
+                        string errorMSG = $"{e.ToString()}\n格式有誤，請檢查DressingData.xlsx,ID為" +
                                    $"[{GlobalValues.GameValues.DressingDataArr[h].ID}]的觸發條件裡種類為[{GlobalValues.GameValues.DressingDataArr[h].AVGList[i]}]的是否參數有打錯[非中文字或多打&與or]";
-                        GlobalFuncs.SystemMsgAddWords(errorMGS, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-                        Debug.LogError(errorMGS);
+                        GlobalFuncs.SystemMsgAddWords(errorMSG, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.ERROR);
+                        Debug.LogError(errorMSG);
                     }
 
                     int len = conditionsArr.Length;
@@ -123,13 +123,13 @@ public class DressingPanel : CreateListParent
     {
         if (is_custom && is_page)
         {
-            int custommLen = custom_create_units.Length;
+            int customLen = custom_create_units.Length;
             int dataLen = GlobalValues.GameValues.DressingWithTypeList[equipmentType].Count;
 
             // Ceiling division; for example 10 items at 4 per page gives 3 pages and 8 items gives
             // 2. Zero units per page would throw.
-            pages = dataLen / custommLen + 1;
-            if (dataLen % custommLen == 0)
+            pages = dataLen / customLen + 1;
+            if (dataLen % customLen == 0)
             {
                 pages--;
             }
@@ -142,7 +142,7 @@ public class DressingPanel : CreateListParent
             // choices keep the current page.
             if (GlobalValues.GameValues.EquipmentPanelLastChooseIDList[equipmentType] == GlobalValues.GameValues.PlayerData.EquipNowList[equipmentType])
             {
-                pageNowNumber = eqIndexInLists / custommLen + 1;
+                pageNowNumber = eqIndexInLists / customLen + 1;
             }
         }
         updateNewData();

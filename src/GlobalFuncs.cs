@@ -16,10 +16,10 @@ using UnityEngine.UI;
 public class GlobalFuncs
 {
     /// <summary>Appends a line to the system message text, which UpdateManager writes to the log.</summary>
-    public static void SystemMsgAddWords(string words, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM msgType)
+    public static void SystemMsgAddWords(string words, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM msgType)
     {
         Text text = GlobalValues.GameObjs.SystemMsgScrollViewObj.GetComponent<ScrollRect>().content.gameObject.GetComponent<Text>();
-        if (msgType == GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR)
+        if (msgType == GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.ERROR)
         {
             words = "[ERROR] " + words;
         }
@@ -121,7 +121,7 @@ public class GlobalFuncs
         }
         if (isShowError)
         {
-            SystemMsgAddWords("ID[" + id + "] is not in " + arr.GetType().GetElementType().Name, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
+            SystemMsgAddWords("ID[" + id + "] is not in " + arr.GetType().GetElementType().Name, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.ERROR);
         }
         return null;
     }
@@ -200,7 +200,7 @@ public class GlobalFuncs
     }
 
     /// <summary>Closes what runs, a conversation or the dressing room, as a restart does.</summary>
-    public static void CheckToCloseWithReStasrt()
+    public static void CheckToCloseWithReStart()
     {
         if (DialogueManager.isConversationActive)
         {
@@ -219,12 +219,12 @@ public class GlobalFuncs
     /// <summary>The game back at its start menu with a new game, as after the start.</summary>
     public static void ReStart()
     {
-        CheckToCloseWithReStasrt();
+        CheckToCloseWithReStart();
         UnityEngine.SceneManagement.SceneManager.LoadScene("InGame");
     }
 
     /// <summary>Ends the good end's animation and goes to its result.</summary>
-    public static void GoodEnddingResultState()
+    public static void GoodEndingResultState()
     {
         GlobalValues.GameValues.IsGoodEndAnimating = false;
         GlobalValues.GameValues.IsGoodEndAnimeEnd = false;

@@ -106,7 +106,7 @@ public class GlobalValues
 
     public static class SYSTEM_PARAMETER
     {
-        public enum SYSYEM_MSG_ENUM { NOTHING, ERROR }
+        public enum SYSTEM_MSG_ENUM { NOTHING, ERROR }
         /// <summary>Camera behaviours that are not effects, as their ToString() shows them.</summary>
         public static readonly List<string> CAMERA_NONE_EFFECT_COMPONENT = new List<string> { "Main Camera (UnityEngine.Camera)" };
         /// <summary>The effects a digital player keeps on.</summary>

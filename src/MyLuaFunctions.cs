@@ -98,7 +98,7 @@ public class MyLuaFunctions : MyMonoBehaviour
             // The error text names the current conversation and entry so a bad script argument can
             // be found in the database.
             string temp = "Dialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID[" + GlobalValues.GameValues.NowDialogueEntry.id + "]的[孩子]有關的Condition裡的GetPlayerAttr輸入錯的屬性:" + attrName;
-            GlobalFuncs.SystemMsgAddWords(temp, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
+            GlobalFuncs.SystemMsgAddWords(temp, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.ERROR);
 
             Debug.LogError(temp);
         }
@@ -121,7 +121,7 @@ public class MyLuaFunctions : MyMonoBehaviour
         if (property == null)
         {
             string temp = "Dialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID[" + GlobalValues.GameValues.NowDialogueEntry.id + "]的[孩子]有關的Condition裡的GetPlayerAttr輸入錯的屬性:" + attrName;
-            GlobalFuncs.SystemMsgAddWords(temp, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
+            GlobalFuncs.SystemMsgAddWords(temp, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.ERROR);
             Debug.LogError(temp);
             return;
         }
@@ -233,7 +233,7 @@ public class MyLuaFunctions : MyMonoBehaviour
         if (property == null)
         {
             string temp = "Dialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID[" + GlobalValues.GameValues.NowDialogueEntry.id + "]的[孩子]有關的Condition裡的HasID[第一格]輸入錯的屬性:" + playerHasIDListStr;
-            GlobalFuncs.SystemMsgAddWords(temp, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
+            GlobalFuncs.SystemMsgAddWords(temp, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.ERROR);
 
             Debug.LogError(temp);
         }
@@ -256,7 +256,7 @@ public class MyLuaFunctions : MyMonoBehaviour
                     ContainArr2 = new int[0];
 
                     string temp = ex + "\n" + "Dialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID[" + GlobalValues.GameValues.NowDialogueEntry.id + "]的[孩子]有關的Condition裡的HasID[第二格]輸入錯的格式:" + idStr;
-                    GlobalFuncs.SystemMsgAddWords(temp, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
+                    GlobalFuncs.SystemMsgAddWords(temp, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.ERROR);
 
                     Debug.LogError(temp);
 

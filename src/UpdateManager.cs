@@ -123,7 +123,7 @@ public class UpdateManager : MyMonoBehaviour {
             // longer treat the ending as running.
             GlobalValues.GameValues.IsGoodEndAnimating = false;
 			//結果画面遷移
-            GlobalFuncs.GoodEnddingResultState();
+            GlobalFuncs.GoodEndingResultState();
         }
 
         { /* -------------------- AVG Effect --------------------ここから-------------------- */
@@ -179,7 +179,7 @@ public class UpdateManager : MyMonoBehaviour {
             } else {
                 // During the ending animation, Escape skips to the result screen instead of asking
                 // to quit.
-                GlobalFuncs.GoodEnddingResultState();
+                GlobalFuncs.GoodEndingResultState();
             }
         }
         //結末アニメ中はセーブボタンを非表示

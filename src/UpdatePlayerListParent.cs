@@ -16,7 +16,7 @@ public abstract class UpdatePlayerListParent
             list.Add(id);
             if (isShowMsg)
             {
-                GlobalFuncs.SystemMsgAddWords(GetType().Name + ": " + id, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
+                GlobalFuncs.SystemMsgAddWords(GetType().Name + ": " + id, GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.NOTHING);
             }
         }
         if (callback != null)

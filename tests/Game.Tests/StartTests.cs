@@ -44,8 +44,8 @@ public class StartTests : GameTest
     [Fact]
     public void QuittingWritesTheSystemMessagesToTheLogWhenLogging()
     {
-        GlobalFuncs.SystemMsgAddWords("a message", GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
-        GlobalFuncs.SystemMsgAddWords("a fault", GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
+        GlobalFuncs.SystemMsgAddWords("a message", GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.NOTHING);
+        GlobalFuncs.SystemMsgAddWords("a fault", GlobalValues.SYSTEM_PARAMETER.SYSTEM_MSG_ENUM.ERROR);
         Engine.Quit();
         string log = File.ReadAllText(Directory.GetFiles(dataPath, "Log_*.file").Single());
         Assert.Equal("a message\n[ERROR] a fault\n", log);
