@@ -117,15 +117,9 @@ public class BtnLoadUnit : BtnCtrlParent
             GlobalValues.GameObjs.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadAnimation].SetActive(true);
 
             //BtnLoad Action
-            string MyStr = "";
             // File names follow the same rule as the label: Save_auto for slot 0, Save_{n-1}
             // otherwise.
-            string MyIndex = (GlobalValues.GameValues.BtnLoadIndex - 1).ToString();
-            if (GlobalValues.GameValues.BtnLoadIndex == 0)
-            {
-                MyIndex = "auto";
-            }
-            MyStr = DataManager.MyLoadFile("SaveFile/" + "Save_" + MyIndex);
+            string MyStr = DataManager.MyLoadFile(DataManager.SaveFilePath(GlobalValues.GameValues.BtnLoadIndex));
             PlayerData[] playerDataArr = null;
             DataManager.MySetValueFromSimpleJSON(typeof(PlayerData), ref playerDataArr, MyStr);
             // The save file holds an array, and only its first entry becomes the live player data;
